@@ -94,8 +94,8 @@ namespace DoubleListBoxControl
 				}
 				return _buttonLayout;
 			}
-			// Hiding the all buttons here is repeated in DoubleListBox_PreRender, which sets
-			// visibility again on each request.
+			// Hiding the all buttons here is repeated in DoubleListBox_PreRender, which hides them
+			// again on each request.
 			set
 			{
 				_buttonLayout = value ;
@@ -1128,59 +1128,66 @@ namespace DoubleListBoxControl
 
 
 			// A button with an empty ImageUrl is rendered as a text Button. Otherwise the
-			// ImageButton is used. Only the chosen control gets the click handler and is added to
-			// the tree.
+			// ImageButton is used. Only the chosen control gets the click handler, once however often
+			// the tree is rebuilt, and is added to the tree.
 			if( this._addImageButton.ImageUrl == string.Empty )
 			{
+				this._addButton.Click -= new EventHandler(this._addButton_Click);
 				this._addButton.Click += new EventHandler(this._addButton_Click);
 				addButton = this._addButton;
 			}
 			else
 			{
+				this._addImageButton.Click -= new ImageClickEventHandler(this._addImageButton_Click);
 				this._addImageButton.Click += new ImageClickEventHandler(this._addImageButton_Click);
 				addButton = this._addImageButton;
 			}
 			if( this._removeImageButton.ImageUrl == string.Empty )
 			{
+				this._removeButton.Click -= new EventHandler(this._removeButton_Click);
 				this._removeButton.Click += new EventHandler(this._removeButton_Click);
 				removeButton = this._removeButton;
 			}
 			else
 			{
+				this._removeImageButton.Click -= new ImageClickEventHandler(this._removeImageButton_Click);
 				this._removeImageButton.Click += new ImageClickEventHandler(this._removeImageButton_Click);
 				removeButton = this._removeImageButton;
 			}
 			if( this._addAllImageButton.ImageUrl == string.Empty )
 			{
+				this._addAllButton.Click	-= new EventHandler(this._addAllButton_Click);
 				this._addAllButton.Click	+= new EventHandler(this._addAllButton_Click);
 				addAllButton = this._addAllButton;
 			}
 			else
 			{
+				this._addAllImageButton.Click	-= new ImageClickEventHandler(this._addAllImageButton_Click);
 				this._addAllImageButton.Click	+= new ImageClickEventHandler(this._addAllImageButton_Click);
 				addAllButton = this._addAllImageButton;
 			}
 			if( this._removeAllImageButton.ImageUrl == string.Empty )
 			{
+				this._removeAllButton.Click	-= new EventHandler(this._removeAllButton_Click);
 				this._removeAllButton.Click	+= new EventHandler(this._removeAllButton_Click);
 				removeAllButton = this._removeAllButton;
 			}
 			else
 			{
+				this._removeAllImageButton.Click	-= new ImageClickEventHandler(this._removeAllImageButton_Click);
 				this._removeAllImageButton.Click	+= new ImageClickEventHandler(this._removeAllImageButton_Click);
 				removeAllButton = this._removeAllImageButton;
 			}
 			
-			// Read from the field rather than the ButtonPadding property. The value is written as
-			// the cellpadding of the tables that hold the buttons.
-			string buttonPadding = _buttonPadding.ToString();
+			// The value is written as the cellpadding of the tables that hold the buttons.
+			string buttonPadding = ButtonPadding.ToString();
 
 
 			// Horizontal layout: labels on the first row, then listbox1, a button column and
 			// listbox2. The first two button slots sit at the bottom of the upper cell and the
 			// last two at the top of the lower cell, so the button group centres between the
 			// lists.
-			if( this._layout == LayoutType.Horizontal)
+			if( this.Layout == LayoutType.Horizontal)
 			{
 				Controls.Add( new LiteralControl( "<table border=\"0\" cellpadding=\"0\" cellspacing=\"0\" width=\"100%\" height=\"100%\"><tr><td width=\"50%\" height=\"1\">" ) );
 				Controls.Add( this._label1 );
@@ -1730,18 +1737,17 @@ namespace DoubleListBoxControl
 		#region List Class Definitions
 
 		/// <summary>
-		/// Compares ListItems for ArrayList.Sort according to a SortOrderType. The order is held in
-		/// a static field, so every instance reads the value passed to the most recently
-		/// constructed comparer. An unknown order leaves the result at 0, so the items compare as
-		/// equal.
+		/// Compares ListItems for ArrayList.Sort according to a SortOrderType. Each instance holds
+		/// the order passed to its own constructor. An unknown order leaves the result at 0, so
+		/// the items compare as equal.
 		/// </summary>
 		private class ListItemComparer : IComparer
 		{ 
-			private static SortOrderType _sortOrder;
+			private SortOrderType _sortOrder;
 
 			public ListItemComparer( SortOrderType sortOrder )
 			{
-				ListItemComparer._sortOrder = sortOrder;
+				this._sortOrder = sortOrder;
 			}
 
 			public int Compare(object x, object y)
@@ -1852,19 +1858,12 @@ namespace DoubleListBoxControl
 			}
 			else
 			{
-				this._addButton.Visible			= true;
-				this._removeButton.Visible		= true;
 				// Add_Remove keeps the all buttons hidden even when enabled. This repeats the rule
-				// in the ButtonLayout setter, because this method sets Visible on every request.
+				// in the ButtonLayout setter for a value restored from view state on a postback.
 				if( ButtonLayout == ButtonLayoutType.Add_Remove )
 				{
 					this._addAllButton.Visible		= false;
 					this._removeAllButton.Visible	= false;
-				}
-				else
-				{
-					this._addAllButton.Visible		= true;
-					this._removeAllButton.Visible	= true;
 				}
 				// Double-clicking an entry posts back to this control, and RaisePostBackEvent
 				// handles it. The attributes are re-added on each enabled render and removed when
