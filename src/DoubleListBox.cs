@@ -1864,6 +1864,8 @@ namespace DoubleListBoxControl
 				{
 					this._addAllButton.Visible		= false;
 					this._removeAllButton.Visible	= false;
+					this._addAllImageButton.Visible		= false;
+					this._removeAllImageButton.Visible	= false;
 				}
 				// Double-clicking an entry posts back to this control, and RaisePostBackEvent
 				// handles it. The attributes are re-added on each enabled render and removed when

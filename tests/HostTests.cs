@@ -120,6 +120,7 @@ namespace DoubleListBoxControl.Tests
 
 			html = this._pages.Post( "Images.aspx", html, "D$ListBox1", "a", "D$AddImageButton.x", "1", "D$AddImageButton.y", "1" );
 			Assert.Equal( "b|a*", Site.List( html, "D_ListBox1" ) + "|" + Site.List( html, "D_ListBox2" ) );
+			Assert.Equal( "Add,Remove", String.Join( ",", Regex.Matches( html, "id=\"E_(\\w+)ImageButton\"" ).Cast<Match>().Select( m => m.Groups[ 1 ].Value ) ) );
 			html = this._pages.Post( "Images.aspx", html, "D$AddAllImageButton.x", "1", "D$AddAllImageButton.y", "1" );
 			Assert.Equal( "|a,b", Site.List( html, "D_ListBox1" ) + "|" + Site.List( html, "D_ListBox2" ) );
 			html = this._pages.Post( "Images.aspx", html, "D$ListBox2", "b", "D$RemoveImageButton.x", "1", "D$RemoveImageButton.y", "1" );
