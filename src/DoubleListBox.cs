@@ -510,7 +510,7 @@ namespace DoubleListBoxControl
 		[Category("Layout"),
 		Description("Width of the buttons."),
 		Bindable(true)]
-		public System.Web.UI.WebControls.Unit ButtonWidth
+		public Unit ButtonWidth
 		{
 			// The getter reads only the add-all button. The setter writes all four text buttons,
 			// so they stay in step unless changed individually.
@@ -532,7 +532,7 @@ namespace DoubleListBoxControl
 		[Description("Height of the buttons."),
 		Category("Layout"),
 		Bindable(true)]
-		public System.Web.UI.WebControls.Unit ButtonHeight
+		public Unit ButtonHeight
 		{
 			// Empty is returned as Unit.Empty explicitly, so designers see no height rather than a
 			// zero value.
@@ -1407,7 +1407,7 @@ namespace DoubleListBoxControl
 		/// </summary>
 		public void SortAvailableItems()
 		{
-			System.Collections.ArrayList	list = new System.Collections.ArrayList( this._listBox1.Items );
+			ArrayList	list = new ArrayList( this._listBox1.Items );
 			list.Sort( new ListItemComparer( SortOrder ) );
 			this._listBox1.Items.Clear();
 			foreach( ListItem i in list)
@@ -1418,7 +1418,7 @@ namespace DoubleListBoxControl
 
 		public void SortSelectedItems()
 		{
-			System.Collections.ArrayList	list = new System.Collections.ArrayList( this._listBox2.Items );
+			ArrayList	list = new ArrayList( this._listBox2.Items );
 			list.Sort( new ListItemComparer( SortOrder ) );
 			this._listBox2.Items.Clear();
 			foreach( ListItem i in list)
